@@ -36,9 +36,9 @@ namespace SeltaVex
 		/// </summary>
 		void GetMeterSpecificEncryptionKeyAnswer(wMBusModule.Confirmation_LocalDataStruct Data)
 		{
-			if (Data._AskType == wMBusModule.Command.GET_EVENT_DATA_PROGRESS_FAIL)
+			if (Data._AskType == wMBusModule.Command.ACK)
 				tb_answer.Invoke(new MethodInvoker(delegate { tb_answer.AppendText("Ответ на [Прочитать ключ шифрования измерителя по ID]: [" + Data._ConfirmCodeStr + "]" + Environment.NewLine); }));
-			else if (Data._AskType == wMBusModule.Command.EVENTC_GET_EVENT_DATA_PROGRESS_OK)
+			else if (Data._AskType == wMBusModule.Command.ANSWER)
 				tb_answer.Invoke(new MethodInvoker(delegate { tb_answer.AppendText("Ответ на [Прочитать ключ шифрования измерителя по ID]: [" + BitConverter.ToString(Data._Data) + "]" + Environment.NewLine); }));
 		}
 
@@ -140,9 +140,9 @@ namespace SeltaVex
 
 		void GetNumberOfConnectedDevicesAnswer(wMBusModule.Confirmation_LocalDataStruct Data)
 		{
-			if (Data._AskType == wMBusModule.Command.GET_EVENT_DATA_PROGRESS_FAIL)
+			if (Data._AskType == wMBusModule.Command.ACK)
 				tb_answer.Invoke(new MethodInvoker(delegate { tb_answer.AppendText("Ответ на [Прочитать количество измерителей в памяти]: [" + Data._ConfirmCodeStr + "]" + Environment.NewLine); }));
-			else if (Data._AskType == wMBusModule.Command.EVENTC_GET_EVENT_DATA_PROGRESS_OK)
+			else if (Data._AskType == wMBusModule.Command.ANSWER)
 				tb_answer.Invoke(new MethodInvoker(delegate { tb_answer.AppendText("Ответ на [Прочитать количество измерителей в памяти]: [" + BitConverter.ToString(Data._Data) + "]" + Environment.NewLine); }));
 		}
 
@@ -151,9 +151,9 @@ namespace SeltaVex
 		/// </summary>
 		void OtherAnswer(wMBusModule.Confirmation_LocalDataStruct Data)
 		{
-			if (Data._AskType == wMBusModule.Command.GET_EVENT_DATA_PROGRESS_FAIL)
+			if (Data._AskType == wMBusModule.Command.ACK)
 				tb_answer.Invoke(new MethodInvoker(delegate { tb_answer.AppendText("Ответ на нераспознанную команду: [" + Data._ConfirmCodeStr + "]" + Environment.NewLine); }));
-			else if (Data._AskType == wMBusModule.Command.EVENTC_GET_EVENT_DATA_PROGRESS_OK)
+			else if (Data._AskType == wMBusModule.Command.ANSWER)
 				tb_answer.Invoke(new MethodInvoker(delegate { tb_answer.AppendText("Ответ на нераспознанную команду: [" + BitConverter.ToString(Data._Data) + "]" + Environment.NewLine); }));
 		}
 

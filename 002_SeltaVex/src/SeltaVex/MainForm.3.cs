@@ -19,13 +19,13 @@ namespace SeltaVex
         {
             // This answer only logs its confirmation code. It does not touch the readings or the
             // report.
-            if (Data._AskType == WMBus.wMBusModule.Command.T2_Read_Data_Of_TelegramWithNumber)
+            if (Data._AskType == WMBus.wMBusModule.Command.ACK)
             {
                 tb_answer.Invoke(new MethodInvoker(delegate { tb_answer.AppendText("Ответ на [Чтение телеграммы c номером]: [" + Data._ConfirmCodeStr + "]" + Environment.NewLine); }));
             }
 
             // Only this answer type fills the readings panels and CurrentReport.
-            if (Data._AskType == WMBus.wMBusModule.Command.T2_Read_Data_Of_LastTelegrammWithNoResetPhisicalLayerAtomics)
+            if (Data._AskType == WMBus.wMBusModule.Command.ANSWER)
             {
                 tb_answer.Invoke(new MethodInvoker(delegate { tb_answer.AppendText("Ответ на [Чтение телеграммы c номером]: [" + BitConverter.ToString(Data._DataReverse) + "]" + Environment.NewLine); }));
                 tb_answer.Invoke(new MethodInvoker(delegate { tb_answer.AppendText("Количество блоков информации в телеграмме: [" + VDBs.Length + "]" + Environment.NewLine); }));
@@ -166,27 +166,27 @@ namespace SeltaVex
                             WMBus.VzljotwMBusDevices.NS NSFlags = (WMBus.VzljotwMBusDevices.NS)BitConverter.ToUInt16(VDBs[4]._Data, 0);
 
                             //С0 - работа
-                            pnl_c_0.Invoke(new MethodInvoker(delegate { pnl_c_0.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It0) ? Color.Red : Color.Green; }));
+                            pnl_c_0.Invoke(new MethodInvoker(delegate { pnl_c_0.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.ERROR_TDC) ? Color.Red : Color.Green; }));
                             //С1 - переход
-                            pnl_c_1.Invoke(new MethodInvoker(delegate { pnl_c_1.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It1) ? Color.Red : Color.Green; }));
+                            pnl_c_1.Invoke(new MethodInvoker(delegate { pnl_c_1.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.SVS_ALARM) ? Color.Red : Color.Green; }));
                             //С2 - авария
-                            pnl_c_2.Invoke(new MethodInvoker(delegate { pnl_c_2.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It2) ? Color.Red : Color.Green; }));
+                            pnl_c_2.Invoke(new MethodInvoker(delegate { pnl_c_2.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.NO_UZS) ? Color.Red : Color.Green; }));
                             //С3 - обрыв линии
-                            pnl_c_3.Invoke(new MethodInvoker(delegate { pnl_c_3.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It3) ? Color.Red : Color.Green; }));
+                            pnl_c_3.Invoke(new MethodInvoker(delegate { pnl_c_3.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QT) ? Color.Red : Color.Green; }));
                             //С4 - х.з.
-                            pnl_c_4.Invoke(new MethodInvoker(delegate { pnl_c_4.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It4) ? Color.Red : Color.Green; }));
+                            pnl_c_4.Invoke(new MethodInvoker(delegate { pnl_c_4.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QLIM_HIGH1) ? Color.Red : Color.Green; }));
                             //С5 - х.з.
-                            pnl_c_5.Invoke(new MethodInvoker(delegate { pnl_c_5.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It5) ? Color.Red : Color.Green; }));
+                            pnl_c_5.Invoke(new MethodInvoker(delegate { pnl_c_5.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QLIM_LOW1) ? Color.Red : Color.Green; }));
                             //С8 - диодный нуль
-                            pnl_c_8.Invoke(new MethodInvoker(delegate { pnl_c_8.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It8) ? Color.Red : Color.Green; }));
+                            pnl_c_8.Invoke(new MethodInvoker(delegate { pnl_c_8.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT1_OBR) ? Color.Red : Color.Green; }));
                             //С9 - х.з.
-                            pnl_c_9.Invoke(new MethodInvoker(delegate { pnl_c_9.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It9) ? Color.Red : Color.Green; }));
+                            pnl_c_9.Invoke(new MethodInvoker(delegate { pnl_c_9.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT1_KZ) ? Color.Red : Color.Green; }));
                             //С10 - выход за вр. предел
-                            pnl_c_10.Invoke(new MethodInvoker(delegate { pnl_c_10.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It10) ? Color.Red : Color.Green; }));
+                            pnl_c_10.Invoke(new MethodInvoker(delegate { pnl_c_10.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT2_OBR) ? Color.Red : Color.Green; }));
                             //С11 - сбой памяти
-                            pnl_c_11.Invoke(new MethodInvoker(delegate { pnl_c_11.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It11) ? Color.Red : Color.Green; }));
+                            pnl_c_11.Invoke(new MethodInvoker(delegate { pnl_c_11.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT2_KZ) ? Color.Red : Color.Green; }));
                             //С12 - выход за лимит
-                            pnl_c_12.Invoke(new MethodInvoker(delegate { pnl_c_12.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It12) ? Color.Red : Color.Green; }));
+                            pnl_c_12.Invoke(new MethodInvoker(delegate { pnl_c_12.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.T1_MINUS_T2_LESS_dT) ? Color.Red : Color.Green; }));
                         }
                     }
                     else if (VDBs[4]._DIF._Length == WMBus.wMBusModule.DataLengthAndCodingCode._NoDataNoTXData)
@@ -318,27 +318,27 @@ namespace SeltaVex
                             WMBus.VzljotwMBusDevices.NS NSFlags = (WMBus.VzljotwMBusDevices.NS)BitConverter.ToUInt16(VDBs[9]._Data, 0);
 
                             //А0 - работа
-                            pnl_a_0.Invoke(new MethodInvoker(delegate { pnl_a_0.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It0) ? Color.Red : Color.Green; }));
+                            pnl_a_0.Invoke(new MethodInvoker(delegate { pnl_a_0.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.ERROR_TDC) ? Color.Red : Color.Green; }));
                             //А1 - переход
-                            pnl_a_1.Invoke(new MethodInvoker(delegate { pnl_a_1.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It1) ? Color.Red : Color.Green; }));
+                            pnl_a_1.Invoke(new MethodInvoker(delegate { pnl_a_1.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.SVS_ALARM) ? Color.Red : Color.Green; }));
                             //А2 - авария
-                            pnl_a_2.Invoke(new MethodInvoker(delegate { pnl_a_2.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It2) ? Color.Red : Color.Green; }));
+                            pnl_a_2.Invoke(new MethodInvoker(delegate { pnl_a_2.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.NO_UZS) ? Color.Red : Color.Green; }));
                             //А3 - обрыв линии
-                            pnl_a_3.Invoke(new MethodInvoker(delegate { pnl_a_3.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It3) ? Color.Red : Color.Green; }));
+                            pnl_a_3.Invoke(new MethodInvoker(delegate { pnl_a_3.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QT) ? Color.Red : Color.Green; }));
                             //А4 - х.з.
-                            pnl_a_4.Invoke(new MethodInvoker(delegate { pnl_a_4.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It4) ? Color.Red : Color.Green; }));
+                            pnl_a_4.Invoke(new MethodInvoker(delegate { pnl_a_4.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QLIM_HIGH1) ? Color.Red : Color.Green; }));
                             //А5 - х.з.
-                            pnl_a_5.Invoke(new MethodInvoker(delegate { pnl_a_5.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It5) ? Color.Red : Color.Green; }));
+                            pnl_a_5.Invoke(new MethodInvoker(delegate { pnl_a_5.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QLIM_LOW1) ? Color.Red : Color.Green; }));
                             //А8 - диодный нуль
-                            pnl_a_8.Invoke(new MethodInvoker(delegate { pnl_a_8.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It8) ? Color.Red : Color.Green; }));
+                            pnl_a_8.Invoke(new MethodInvoker(delegate { pnl_a_8.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT1_OBR) ? Color.Red : Color.Green; }));
                             //А9 - х.з.
-                            pnl_a_9.Invoke(new MethodInvoker(delegate { pnl_a_9.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It9) ? Color.Red : Color.Green; }));
+                            pnl_a_9.Invoke(new MethodInvoker(delegate { pnl_a_9.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT1_KZ) ? Color.Red : Color.Green; }));
                             //А10 - выход за вр. предел
-                            pnl_a_10.Invoke(new MethodInvoker(delegate { pnl_a_10.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It10) ? Color.Red : Color.Green; }));
+                            pnl_a_10.Invoke(new MethodInvoker(delegate { pnl_a_10.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT2_OBR) ? Color.Red : Color.Green; }));
                             //А11 - сбой памяти
-                            pnl_a_11.Invoke(new MethodInvoker(delegate { pnl_a_11.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It11) ? Color.Red : Color.Green; }));
+                            pnl_a_11.Invoke(new MethodInvoker(delegate { pnl_a_11.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT2_KZ) ? Color.Red : Color.Green; }));
                             //А12 - выход за лимит
-                            pnl_a_12.Invoke(new MethodInvoker(delegate { pnl_a_12.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It12) ? Color.Red : Color.Green; }));
+                            pnl_a_12.Invoke(new MethodInvoker(delegate { pnl_a_12.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.T1_MINUS_T2_LESS_dT) ? Color.Red : Color.Green; }));
                         }
                     }
                     else if (VDBs[9]._DIF._Length == WMBus.wMBusModule.DataLengthAndCodingCode._NoDataNoTXData)
@@ -473,7 +473,7 @@ namespace SeltaVex
                             WMBus.VzljotwMBusDevices.NS NSFlags = (WMBus.VzljotwMBusDevices.NS)BitConverter.ToUInt16(VDBs[5]._Data, 0);
 
                             //С0 - работа
-                            pnl_c_1_t.Invoke(new MethodInvoker(delegate { pnl_c_1_t.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.It0) ? Color.Red : Color.Green; }));
+                            pnl_c_1_t.Invoke(new MethodInvoker(delegate { pnl_c_1_t.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.ERROR_TDC) ? Color.Red : Color.Green; }));
                         }
                     }
                     else if (VDBs[5]._DIF._Length == WMBus.wMBusModule.DataLengthAndCodingCode._NoDataNoTXData)
