@@ -315,11 +315,11 @@ namespace SeltaVex
                 catch
                 {
                     // A failure at any step, whether in the constructor, in Connect or in the
-                    // ping, shows red. The teardown then releases whatever was created and unlocks
-                    // the port controls.
+                    // ping, shows red. The teardown first releases whatever was created and unlocks
+                    // the port controls; it greys the panels, so red is set after it.
+                    destroy_wmbm();
                     pnl_connection.BackColor = Color.Red;
                     pnl_connection_stick.BackColor = Color.Gray;
-                    destroy_wmbm();
                 }
             }
         }
