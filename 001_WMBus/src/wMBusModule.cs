@@ -240,6 +240,7 @@ namespace WMBus
 
         private readonly SerialPort port;
         private readonly List<byte> received = new List<byte>();
+        private readonly object reading = new object();
         private volatile bool disposed;
 
         /// <summary>
@@ -266,13 +267,14 @@ namespace WMBus
         }
 
         /// <summary>
-        /// Closes the port without waiting for the reading thread: a handler may be waiting in
-        /// Control.Invoke for the UI thread that calls this.
+        /// Closes the port once the reading thread is out of its read, so that no late read takes
+        /// bytes from a port opened next under the same descriptor. It does not wait for a
+        /// handler: one may be waiting in Control.Invoke for the UI thread that calls this.
         /// </summary>
         public void Dispose()
         {
             disposed = true;
-            port.Close();
+            lock (reading) port.Close();
         }
 
         #region Команды
@@ -376,7 +378,7 @@ namespace WMBus
                 int count;
                 try
                 {
-                    count = port.Read(buff, 0, buff.Length);
+                    lock (reading) count = disposed ? 0 : port.Read(buff, 0, buff.Length);
                 }
                 catch (TimeoutException)
                 {
