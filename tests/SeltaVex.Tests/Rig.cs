@@ -191,6 +191,43 @@ namespace SeltaVex.Tests
             Click("Bt_create_wmb_objClick");
         }
 
+        public static App ConnectedTo(Module module)
+        {
+            App app = new App();
+            app.Connect(module);
+            app.WaitLog("Ответ на команду [Пинг]");
+            return app;
+        }
+
+        public string Text(string control)
+        {
+            return Do(() => Get<Control>(control).Text);
+        }
+
+        public System.Drawing.Color Color(string control)
+        {
+            return Do(() => Get<Control>(control).BackColor);
+        }
+
+        public bool Visible(string control)
+        {
+            return Do(() => Get<Control>(control).Visible);
+        }
+
+        public ListViewItem[] Rows
+        {
+            get { return Do(() => Get<ListView>("lv_find_meter").Items.Cast<ListViewItem>().ToArray()); }
+        }
+
+        /// <summary>
+        /// Registers a meter in the module with the key field, as button 3.2 does.
+        /// </summary>
+        public void AddMeter(string ident)
+        {
+            Type("tb_meteraddress", ident);
+            Click("Bt_addmeterdevicewithkeyClick");
+        }
+
         public void Dispose()
         {
             if (!Form.IsDisposed) Do(() => Form.Close());
