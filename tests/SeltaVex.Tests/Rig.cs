@@ -209,9 +209,18 @@ namespace SeltaVex.Tests
             return Do(() => Get<Control>(control).BackColor);
         }
 
+        /// <summary>
+        /// Whether the control shows once its tab is chosen, as the user looks at it.
+        /// </summary>
         public bool Visible(string control)
         {
-            return Do(() => Get<Control>(control).Visible);
+            return Do(() =>
+            {
+                Control page = Get<Control>(control);
+                while (!(page is TabPage)) page = page.Parent;
+                ((TabControl)page.Parent).SelectedTab = (TabPage)page;
+                return Get<Control>(control).Visible;
+            });
         }
 
         public ListViewItem[] Rows
