@@ -165,27 +165,27 @@ namespace SeltaVex
                             //Данные/состояния, накопленные на текущий момент
                             WMBus.VzljotwMBusDevices.NS NSFlags = (WMBus.VzljotwMBusDevices.NS)BitConverter.ToUInt16(VDBs[4]._Data, 0);
 
-                            //С0 - работа
+                            //С0 - аппаратная неисправность прибора
                             pnl_c_0.Invoke(new MethodInvoker(delegate { pnl_c_0.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.ERROR_TDC) ? Color.Red : Color.Green; }));
-                            //С1 - переход
+                            //С1 - напряжение батареи ниже порога
                             pnl_c_1.Invoke(new MethodInvoker(delegate { pnl_c_1.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.SVS_ALARM) ? Color.Red : Color.Green; }));
-                            //С2 - авария
+                            //С2 - нет УЗС
                             pnl_c_2.Invoke(new MethodInvoker(delegate { pnl_c_2.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.NO_UZS) ? Color.Red : Color.Green; }));
-                            //С3 - обрыв линии
+                            //С3 - расход больше максимального
                             pnl_c_3.Invoke(new MethodInvoker(delegate { pnl_c_3.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QT) ? Color.Red : Color.Green; }));
-                            //С4 - х.з.
+                            //С4 - превышение верхнего порога расхода, выход №1
                             pnl_c_4.Invoke(new MethodInvoker(delegate { pnl_c_4.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QLIM_HIGH1) ? Color.Red : Color.Green; }));
-                            //С5 - х.з.
+                            //С5 - принижение нижнего порога расхода, выход №1
                             pnl_c_5.Invoke(new MethodInvoker(delegate { pnl_c_5.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QLIM_LOW1) ? Color.Red : Color.Green; }));
-                            //С8 - диодный нуль
+                            //С8 - обрыв датчика ПТ1
                             pnl_c_8.Invoke(new MethodInvoker(delegate { pnl_c_8.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT1_OBR) ? Color.Red : Color.Green; }));
-                            //С9 - х.з.
+                            //С9 - короткое замыкание датчика ПТ1
                             pnl_c_9.Invoke(new MethodInvoker(delegate { pnl_c_9.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT1_KZ) ? Color.Red : Color.Green; }));
-                            //С10 - выход за вр. предел
+                            //С10 - обрыв датчика ПТ2
                             pnl_c_10.Invoke(new MethodInvoker(delegate { pnl_c_10.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT2_OBR) ? Color.Red : Color.Green; }));
-                            //С11 - сбой памяти
+                            //С11 - короткое замыкание датчика ПТ2
                             pnl_c_11.Invoke(new MethodInvoker(delegate { pnl_c_11.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT2_KZ) ? Color.Red : Color.Green; }));
-                            //С12 - выход за лимит
+                            //С12 - t1 - t2 < dt
                             pnl_c_12.Invoke(new MethodInvoker(delegate { pnl_c_12.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.T1_MINUS_T2_LESS_dT) ? Color.Red : Color.Green; }));
                         }
                     }
@@ -317,27 +317,27 @@ namespace SeltaVex
                             //Накопленные часовые данные/состояния
                             WMBus.VzljotwMBusDevices.NS NSFlags = (WMBus.VzljotwMBusDevices.NS)BitConverter.ToUInt16(VDBs[9]._Data, 0);
 
-                            //А0 - работа
+                            //А0 - аппаратная неисправность прибора
                             pnl_a_0.Invoke(new MethodInvoker(delegate { pnl_a_0.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.ERROR_TDC) ? Color.Red : Color.Green; }));
-                            //А1 - переход
+                            //А1 - напряжение батареи ниже порога
                             pnl_a_1.Invoke(new MethodInvoker(delegate { pnl_a_1.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.SVS_ALARM) ? Color.Red : Color.Green; }));
-                            //А2 - авария
+                            //А2 - нет УЗС
                             pnl_a_2.Invoke(new MethodInvoker(delegate { pnl_a_2.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.NO_UZS) ? Color.Red : Color.Green; }));
-                            //А3 - обрыв линии
+                            //А3 - расход больше максимального
                             pnl_a_3.Invoke(new MethodInvoker(delegate { pnl_a_3.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QT) ? Color.Red : Color.Green; }));
-                            //А4 - х.з.
+                            //А4 - превышение верхнего порога расхода, выход №1
                             pnl_a_4.Invoke(new MethodInvoker(delegate { pnl_a_4.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QLIM_HIGH1) ? Color.Red : Color.Green; }));
-                            //А5 - х.з.
+                            //А5 - принижение нижнего порога расхода, выход №1
                             pnl_a_5.Invoke(new MethodInvoker(delegate { pnl_a_5.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.OVF_QLIM_LOW1) ? Color.Red : Color.Green; }));
-                            //А8 - диодный нуль
+                            //А8 - обрыв датчика ПТ1
                             pnl_a_8.Invoke(new MethodInvoker(delegate { pnl_a_8.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT1_OBR) ? Color.Red : Color.Green; }));
-                            //А9 - х.з.
+                            //А9 - короткое замыкание датчика ПТ1
                             pnl_a_9.Invoke(new MethodInvoker(delegate { pnl_a_9.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT1_KZ) ? Color.Red : Color.Green; }));
-                            //А10 - выход за вр. предел
+                            //А10 - обрыв датчика ПТ2
                             pnl_a_10.Invoke(new MethodInvoker(delegate { pnl_a_10.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT2_OBR) ? Color.Red : Color.Green; }));
-                            //А11 - сбой памяти
+                            //А11 - короткое замыкание датчика ПТ2
                             pnl_a_11.Invoke(new MethodInvoker(delegate { pnl_a_11.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.PT2_KZ) ? Color.Red : Color.Green; }));
-                            //А12 - выход за лимит
+                            //А12 - t1 - t2 < dt
                             pnl_a_12.Invoke(new MethodInvoker(delegate { pnl_a_12.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.T1_MINUS_T2_LESS_dT) ? Color.Red : Color.Green; }));
                         }
                     }
@@ -472,7 +472,7 @@ namespace SeltaVex
                             //Данные/состояния, накопленные на текущий момент
                             WMBus.VzljotwMBusDevices.NS NSFlags = (WMBus.VzljotwMBusDevices.NS)BitConverter.ToUInt16(VDBs[5]._Data, 0);
 
-                            //С0 - работа
+                            //С0 - аппаратная неисправность прибора
                             pnl_c_1_t.Invoke(new MethodInvoker(delegate { pnl_c_1_t.BackColor = NSFlags.HasFlag(WMBus.VzljotwMBusDevices.NS.ERROR_TDC) ? Color.Red : Color.Green; }));
                         }
                     }
