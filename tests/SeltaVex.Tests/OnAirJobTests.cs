@@ -76,8 +76,7 @@ namespace SeltaVex.Tests
             {
                 app.Do(() => app.Get<ComboBox>("cb_meter_type").SelectedItem = type == "" ? null : type);
                 app.Type("tb_meter_serial", serial);
-                MethodInfo handler = typeof(MainForm).GetMethod("Bt_meter_connectClick", BindingFlags.Instance | BindingFlags.NonPublic);
-                app.Form.BeginInvoke((Action)(() => handler.Invoke(app.Form, new object[] { app.Form, EventArgs.Empty })));
+                app.Form.BeginInvoke(app.Handler("Bt_meter_connectClick"));
 
                 Form box = null;
                 Assert.True(Wait.Until(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is MainForm))) != null), "no message box");
@@ -103,10 +102,10 @@ namespace SeltaVex.Tests
                 Assert.Equal(new[] { "", "подключен" }, app.Rows.Select(row => row.SubItems[2].Text));
                 Assert.True(Wait.Until(() => app.Visible("gb_currvalues_turntable")));
 
-                MethodInfo clear = typeof(MainForm).GetMethod("Bt_find_meter_clearClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                Action clear = app.Handler("Bt_find_meter_clearClick");
                 Assert.Equal(0, app.Do(() =>
                 {
-                    clear.Invoke(app.Form, new object[] { app.Form, EventArgs.Empty });
+                    clear();
                     return app.Get<ListView>("lv_find_meter").Items.Count;
                 }));
             }

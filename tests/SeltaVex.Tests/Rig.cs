@@ -155,10 +155,18 @@ namespace SeltaVex.Tests
             return (T)typeof(MainForm).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
         }
 
+        /// <summary>
+        /// The form's event handler of that name, called as its control calls it.
+        /// </summary>
+        public Action Handler(string name)
+        {
+            MethodInfo method = typeof(MainForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic);
+            return () => method.Invoke(Form, new object[] { Form, EventArgs.Empty });
+        }
+
         public void Click(string handler)
         {
-            MethodInfo method = typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-            Do(() => method.Invoke(Form, new object[] { Form, EventArgs.Empty }));
+            Do(Handler(handler));
         }
 
         public void Type(string textBox, string text)
