@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO.Ports;
 using System.Linq;
 using System.Threading;
@@ -9,7 +10,8 @@ namespace WMBus
     /// <summary>
     /// wMBus модуль на последовательном порту. Кадр в обе стороны: 0xFF, код команды, длина N,
     /// N байт данных и CRC от Utils.AddCrc. Ответ несёт код запроса; его данные начинаются с вида
-    /// ответа (Command). Ответы и события модуля читает фоновый поток и передаёт в события onCmd_*.
+    /// ответа (Command). Ответы и события модуля читает фоновый поток; события onCmd_* он вызывает
+    /// в потоке подписчика (см. Raise).
     /// </summary>
     public class wMBusModule : IDisposable
     {
@@ -436,12 +438,12 @@ namespace WMBus
         {
             if (Code == 0x80)
             {
-                if (onCmd_Event_TelegramAvailable != null) onCmd_Event_TelegramAvailable(Confirmation(Command.ANSWER, Payload), ToTelegram(Payload));
+                Raise(onCmd_Event_TelegramAvailable, Confirmation(Command.ANSWER, Payload), ToTelegram(Payload));
                 return;
             }
             if (Code == 0x81)
             {
-                if (onCmd_Event_NewMeter != null) onCmd_Event_NewMeter(Confirmation(Command.ANSWER, Payload), ToIdentificator(Payload), Part(Payload, 8, 1)[0]);
+                Raise(onCmd_Event_NewMeter, Confirmation(Command.ANSWER, Payload), ToIdentificator(Payload), Part(Payload, 8, 1)[0]);
                 return;
             }
 
@@ -456,23 +458,40 @@ namespace WMBus
                     ConfigurationStruct config = new ConfigurationStruct();
                     // Ответ: код параметра, затем его значение.
                     config._ConfData = answer ? Part(data._Data, 1, data._Data.Length - 1) : new byte[0];
-                    if (onCmd_GetConfig_EncryptionKey != null) onCmd_GetConfig_EncryptionKey(data, config);
+                    Raise(onCmd_GetConfig_EncryptionKey, data, config);
                     return;
                 case 0x05: handler = onCmd_SetConfig_EncryptionKey; break;
                 case 0x06: handler = onCmd_AddMeterDevice; break;
                 case 0x07:
-                    if (onCmd_GetAddressOfMeterDevice != null) onCmd_GetAddressOfMeterDevice(data, answer ? ToIdentificator(data._Data) : new IdentificatorStruct());
+                    Raise(onCmd_GetAddressOfMeterDevice, data, answer ? ToIdentificator(data._Data) : new IdentificatorStruct());
                     return;
                 case 0x08: handler = onCmd_GetMeterSpecificEncryptionKey; break;
                 case 0x09: handler = onCmd_SetMeterSpecificEncryptionKey; break;
                 case 0x0A: handler = onCmd_RemoveMeterDevice; break;
                 case 0x0B: handler = onCmd_GetNumberOfConnectedDevices; break;
                 case 0x0C:
-                    if (onCmd_ReceiveAWholeTelegram != null) onCmd_ReceiveAWholeTelegram(data, answer ? ToVDBs(data._Data) : new VDBStruct[0]);
+                    Raise(onCmd_ReceiveAWholeTelegram, data, answer ? ToVDBs(data._Data) : new VDBStruct[0]);
                     return;
                 default: handler = onUnknownAnswer; break;
             }
-            if (handler != null) handler(data);
+            Raise(handler, data);
+        }
+
+        /// <summary>
+        /// Calls each handler on its subscriber's thread: one whose target is a control, such as
+        /// the form, through that control's Invoke, so that the controls it shows get their windows
+        /// on the UI thread; any other here. No lock is held while Invoke waits, so Dispose on the
+        /// UI thread never waits for it.
+        /// </summary>
+        private static void Raise(Delegate Handler, params object[] Args)
+        {
+            if (Handler == null) return;
+            foreach (Delegate each in Handler.GetInvocationList())
+            {
+                ISynchronizeInvoke target = each.Target as ISynchronizeInvoke;
+                if (target != null && target.InvokeRequired) target.Invoke(each, Args);
+                else each.DynamicInvoke(Args);
+            }
         }
 
         private static Confirmation_LocalDataStruct Confirmation(Command AskType, byte[] Data)

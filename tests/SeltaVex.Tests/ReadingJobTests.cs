@@ -54,9 +54,12 @@ namespace SeltaVex.Tests
             using (Module module = Module.StandIn(Heat))
             using (App app = App.ConnectedTo(module))
             {
+                // The tab is looked at before the first telegram arrives.
+                app.ShowTabOf("gb_currvalues");
                 app.AddMeter("5B4C000123452304");
                 app.WaitLog(Identified);
                 Assert.True(app.Visible("gb_currvalues") && app.Visible("gb_archvalues"));
+                Assert.True(app.OnUIThread("gb_currvalues"), "gb_currvalues has its window on another thread");
                 Assert.Equal(new DateTime(2026, 12, 14, 10, 30, 0).ToString(), app.Text("lb_currtimevalue"));
                 Assert.Equal((12345678 / 4183453.23741d).ToString("F8") + " Гкал", app.Text("lb_currvolumeheatvalue"));
                 Assert.Equal("1дн 01ч 01м 01с", app.Text("lb_currontimevalue"));
@@ -83,9 +86,11 @@ namespace SeltaVex.Tests
             using (Module module = Module.StandIn(Water))
             using (App app = App.ConnectedTo(module))
             {
+                app.ShowTabOf("gb_currvalues_turntable");
                 app.AddMeter("5B4C000543212607");
                 app.WaitLog(Identified);
                 Assert.True(app.Visible("gb_currvalues_turntable"));
+                Assert.True(app.OnUIThread("gb_currvalues_turntable"), "gb_currvalues_turntable has its window on another thread");
                 Assert.False(app.Visible("gb_currvalues"));
                 Assert.Equal("1234567 л", app.Text("lb_currvolumevalue_t"));
                 Assert.Equal("1234 л", app.Text("lb_currminusvolumevalue_t"));

@@ -218,17 +218,33 @@ namespace SeltaVex.Tests
         }
 
         /// <summary>
-        /// Whether the control shows once its tab is chosen, as the user looks at it.
+        /// Chooses the tab that holds the control, as the user clicks it.
         /// </summary>
-        public bool Visible(string control)
+        public void ShowTabOf(string control)
         {
-            return Do(() =>
+            Do(() =>
             {
                 Control page = Get<Control>(control);
                 while (!(page is TabPage)) page = page.Parent;
                 ((TabControl)page.Parent).SelectedTab = (TabPage)page;
-                return Get<Control>(control).Visible;
             });
+        }
+
+        /// <summary>
+        /// Whether the control shows once its tab is chosen, as the user looks at it.
+        /// </summary>
+        public bool Visible(string control)
+        {
+            ShowTabOf(control);
+            return Do(() => Get<Control>(control).Visible);
+        }
+
+        /// <summary>
+        /// Whether the control's window belongs to the UI thread, whose messages draw it.
+        /// </summary>
+        public bool OnUIThread(string control)
+        {
+            return Do(() => !Get<Control>(control).InvokeRequired);
         }
 
         public ListViewItem[] Rows
