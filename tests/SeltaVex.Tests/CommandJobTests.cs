@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -16,6 +17,14 @@ namespace SeltaVex.Tests
             using (Module module = Module.StandIn(""))
             using (App app = App.ConnectedTo(module))
             {
+                // The logo's place in the designer: 383×383 at 517,183 on the 906×575 page, anchored
+                // to its bottom right. A double-click at its centre must reach the logo.
+                Assert.True(app.Do(() =>
+                {
+                    TabPage page = app.Get<TabPage>("tabPage1");
+                    Point centre = new Point(page.Width - (906 - 517) + 383 / 2, page.Height - (575 - 183) + 383 / 2);
+                    return page.GetChildAtPoint(centre) == app.Get<PictureBox>("pb_logo");
+                }), "the logo does not cover its place");
                 app.Click("Pb_logoDoubleClick");
                 Assert.Same(app.Get<TabControl>("tc_main"), app.Do(() => app.Get<TabPage>("tabPage2").Parent));
                 app.Click("Bt_pingClick");

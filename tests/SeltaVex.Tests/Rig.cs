@@ -118,7 +118,9 @@ namespace SeltaVex.Tests
             socat.WaitForExit();
             if (other != null) other.Dispose();
             File.Delete(meters);
-            Wait.Until(() => !File.Exists(Port), 2000);
+            // Killed, socat leaves its links behind, pointing at ptys that later belong to others.
+            File.Delete(Port);
+            File.Delete(Port + "m");
         }
     }
 
