@@ -93,11 +93,19 @@ namespace SeltaVex.Tests
             using (App app = App.ConnectedTo(module))
             {
                 Assert.True(Wait.Until(() => app.Rows.Length == 2));
+                // With no row focused the removal re-adds nothing: the answers before a later
+                // ping hold no add.
+                app.Click("Bt_find_meter_connectClick");
+                app.WaitLog("Ответ на [Удалить измеритель по ID]: [Выполнено]");
+                app.Click("Bt_pingClick");
+                app.WaitLog("Ответ на команду [Пинг]: [Выполнено]", 2);
+                Assert.DoesNotContain("Ответ на [Добавить измеритель", app.Log);
+
                 app.AddMeter("5B4C000123452304");
                 Assert.True(app.Visible("lv_find_meter"));
                 app.Do(() => app.Get<ListView>("lv_find_meter").FocusedItem = app.Get<ListView>("lv_find_meter").Items[1]);
                 app.Click("Lv_find_meterDoubleClick");
-                app.WaitLog("Ответ на [Удалить измеритель по ID]: [Выполнено]");
+                app.WaitLog("Ответ на [Удалить измеритель по ID]: [Выполнено]", 2);
                 app.WaitLog("Ответ на [Добавить измеритель с идентификатором (и ключом шифрования)]: [00-02]");
                 Assert.Equal(new[] { "", "подключен" }, app.Rows.Select(row => row.SubItems[2].Text));
                 Assert.True(Wait.Until(() => app.Visible("gb_currvalues_turntable")));

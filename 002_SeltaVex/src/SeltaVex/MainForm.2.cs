@@ -98,13 +98,12 @@ namespace SeltaVex
 				lb_identificator_meter_value.Invoke(new MethodInvoker(delegate { lb_identificator_meter_value.Visible = false; }));
 				lb_signal_q_value.Invoke(new MethodInvoker(delegate { lb_signal_q_value.Visible = false; }));
 				// The add command runs inside lv_find_meter's Invoke so FocusedItem is read on the
-				// UI thread. If nothing is focused, the "?." passes null to
-				// ConvertHexStringToByteArray.
+				// UI thread. If nothing is focused, nothing is added.
 				lv_find_meter.Invoke(new MethodInvoker(delegate
 				{
 					// Re-adds the focused meter with the key currently typed in tb_enc_key; the
 					// third argument is passed as null.
-					if (wMBusMod.Cmd_AddMeterDevice(Utils.ConvertHexStringToByteArray(lv_find_meter.FocusedItem?.Name), Utils.ConvertHexStringToByteArray(tb_enc_key.Text), null))
+					if (lv_find_meter.FocusedItem != null && wMBusMod.Cmd_AddMeterDevice(Utils.ConvertHexStringToByteArray(lv_find_meter.FocusedItem?.Name), Utils.ConvertHexStringToByteArray(tb_enc_key.Text), null))
 					{
 						// The "connected" mark in column 2 is cleared on every row first, so that
 						// after the add only the focused row carries it.
