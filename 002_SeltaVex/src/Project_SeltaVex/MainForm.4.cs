@@ -364,7 +364,7 @@ namespace Project_SeltaVex
 			// rewritten, so each save costs more as the file grows.
 			if (!File.Exists(Application.StartupPath+"\\export.asdp"))
 			{
-				documentCategories.CreateXmlDeclaration("1.0", "UTF-8", null);
+				documentCategories.AppendChild(documentCategories.CreateXmlDeclaration("1.0", "UTF-8", null));
 				
 				XmlNode categoryList = documentCategories.CreateElement("DataPackage");
 

@@ -498,7 +498,7 @@ namespace SeltaVex
 			// Создаем файл, если его нет
 			if(!File.Exists(Application.StartupPath + "\\export.asdp"))
 			{
-				doc.CreateXmlDeclaration("1.0", "UTF-8", null);
+				doc.AppendChild(doc.CreateXmlDeclaration("1.0", "UTF-8", null));
 				
 				root	=	doc.CreateElement("DataPackage");
 				attr	=	doc.CreateAttribute("Version");
