@@ -263,11 +263,11 @@ namespace Project_SeltaVex
                 }
                 catch
                 {
-                    // Any failure while creating, connecting or pinging marks the link red and
-                    // tears the object down, so the user can retry.
+                    // Any failure while creating, connecting or pinging tears the object down, so
+                    // the user can retry, and then marks the link red: the teardown greys it.
+                    destroy_wmbm();
                     pnl_connection.BackColor = Color.Red;
                     pnl_connection_stick.BackColor = Color.Gray;
-                    destroy_wmbm();
                 }
             }
         }
@@ -830,6 +830,7 @@ namespace Project_SeltaVex
                                             CurrentReport.ArchOnTime = Utils.BytesToUInt16E(TelegramStruct._MeteoDataStruct._ArchOnTime, true).ToString() + " ч";
                                             CurrentReport.ArchWorkTime = Utils.BytesToUInt16E(TelegramStruct._MeteoDataStruct._ArchWorkTime, true).ToString() + " ч";
                                             CurrentReport.ArchHeat = Utils.BytesToUInt32E(Utils.ReverseByteArray(TelegramStruct._MeteoDataStruct._ArchHeat, 2, 2), 2, true).ToString("0.00") + " кДж";
+                                            CurrentReport.ArchHeat2 = Utils.BytesToUInt32E(Utils.ReverseByteArray(TelegramStruct._MeteoDataStruct._ArchHeat, 2, 2), 2, true) == 0 ? "НЕТ ДАННЫХ" : (Utils.Round((double)Utils.BytesToUInt32E(Utils.ReverseByteArray(TelegramStruct._MeteoDataStruct._ArchHeat, 2, 2), 2, true) / (CurrentReport.DeviceType == (byte)0x23 ? DeviceConfig.HeatMeter_EnergyDenominator_For_DeviceType_23 * (double)1000 : DeviceConfig.HeatMeter_EnergyDenominator_For_DeviceType_Not_23 * (double)1000), 2).ToString() + " Гкал");
                                         }
                                         else
                                         {
@@ -863,6 +864,8 @@ namespace Project_SeltaVex
                                         CurrentReport.Q2 = TelegramStruct._MeteoDataStruct._Q2.ToString() + "   " + ((byte)wMBusModule.AddAngleTypeCode.Q2).ToStringXTranslate();
                                         CurrentReport.Q3 = TelegramStruct._MeteoDataStruct._Q3.ToString() + "   " + ((byte)wMBusModule.AddAngleTypeCode.Q3).ToStringXTranslate();
                                         CurrentReport.Q4 = TelegramStruct._MeteoDataStruct._Q4.ToString() + "   " + ((byte)wMBusModule.AddAngleTypeCode.Q4).ToStringXTranslate();
+                                        CurrentReport.CurrentOnTime = Utils.BytesToUInt16E(TelegramStruct._MeteoDataStruct._CurrentOnTime, true).ToString() + " ч";
+                                        CurrentReport.CurrentWorkTime = Utils.BytesToUInt16E(TelegramStruct._MeteoDataStruct._CurrentWorkTime, true).ToString() + " ч";
                                         lb_currontimevalue_t.Invoke(new MethodInvoker(() => { lb_currontimevalue_t.Text = CurrentReport.CurrentOnTime; }));
                                         lb_currworktimevalue_t.Invoke(new MethodInvoker(() => { lb_currworktimevalue_t.Text = CurrentReport.CurrentWorkTime; }));
 
@@ -917,6 +920,8 @@ namespace Project_SeltaVex
                                             CurrentReport.Q2T = TelegramStruct._MeteoDataStruct._ArchQ2.ToString() + "   " + ((byte)wMBusModule.AddAngleTypeCode.Q2).ToStringXTranslate();
                                             CurrentReport.Q3T = TelegramStruct._MeteoDataStruct._ArchQ3.ToString() + "   " + ((byte)wMBusModule.AddAngleTypeCode.Q3).ToStringXTranslate();
                                             CurrentReport.Q4T = TelegramStruct._MeteoDataStruct._ArchQ4.ToString() + "   " + ((byte)wMBusModule.AddAngleTypeCode.Q4).ToStringXTranslate();
+                                            CurrentReport.ArchOnTime = Utils.BytesToUInt16E(TelegramStruct._MeteoDataStruct._ArchOnTime, true).ToString() + " ч";
+                                            CurrentReport.ArchWorkTime = Utils.BytesToUInt16E(TelegramStruct._MeteoDataStruct._ArchWorkTime, true).ToString() + " ч";
                                             // The timer bar takes the absolute value of the signed
                                             // 16-bit field, so a negative reading is shown by its
                                             // magnitude.
