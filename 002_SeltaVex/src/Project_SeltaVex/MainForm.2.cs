@@ -115,7 +115,7 @@ namespace Project_SeltaVex
 				// list.
 				lv_find_meter.Invoke(new MethodInvoker(delegate ()
 					{
-						if (lv_find_meter.FocusedItem != null && wMBusMod.Cmd_AddMeterDevice(Utils.ConvertHexStringToByteArray(lv_find_meter.FocusedItem?.Name),
+						if (lv_find_meter.FocusedItem != null && wMBusMod.Cmd_AddMeterDevice(Utils.ConvertHexStringToByteArray(lv_find_meter.FocusedItem.Name),
 							Utils.ConvertHexStringToByteArray(tb_enc_key.Text), null))
 						{
 							// On success the status column of every found meter is cleared, so

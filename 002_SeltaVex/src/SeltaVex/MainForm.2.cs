@@ -103,7 +103,7 @@ namespace SeltaVex
 				{
 					// Re-adds the focused meter with the key currently typed in tb_enc_key; the
 					// third argument is passed as null.
-					if (lv_find_meter.FocusedItem != null && wMBusMod.Cmd_AddMeterDevice(Utils.ConvertHexStringToByteArray(lv_find_meter.FocusedItem?.Name), Utils.ConvertHexStringToByteArray(tb_enc_key.Text), null))
+					if (lv_find_meter.FocusedItem != null && wMBusMod.Cmd_AddMeterDevice(Utils.ConvertHexStringToByteArray(lv_find_meter.FocusedItem.Name), Utils.ConvertHexStringToByteArray(tb_enc_key.Text), null))
 					{
 						// The "connected" mark in column 2 is cleared on every row first, so that
 						// after the add only the focused row carries it.
