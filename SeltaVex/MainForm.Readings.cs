@@ -79,7 +79,7 @@ namespace SeltaVex
                         //объем тепла счетчик до перезагрузки
                         lb_currvolumeheatvalue.Invoke(new MethodInvoker(delegate 
                         {
-                            string qwq = "";
+                            string reading = "";
 
                             // The Gcal conversion applies only when the unit comes from the DIF
                             // alone. Any other VIF unit is shown raw, whatever the checkbox says.
@@ -92,19 +92,19 @@ namespace SeltaVex
                                     // The raw count is divided by a fixed constant and shown with
                                     // eight decimals. For example, 8366906475 becomes "2.00000000
                                     // Гкал".
-                                    qwq = (System.Convert.ToDouble(BitConverter.ToInt64(VDBs[1]._Data, 0)) / 4183453.23741d).ToString("F8") + " Гкал";
+                                    reading = (BitConverter.ToInt64(VDBs[1]._Data, 0) / 4183453.23741d).ToString("F8") + " Гкал";
                                 }
                                 else
                                 {
-                                    qwq = BitConverter.ToInt64(VDBs[1]._Data, 0).ToString() + " " + WMBus.EnumExtenders.ToStringXMeasureTranslate(VDBs[1]._VIF._UnitAndMultiplier);
+                                    reading = BitConverter.ToInt64(VDBs[1]._Data, 0).ToString() + " " + WMBus.EnumExtenders.ToStringXMeasureTranslate(VDBs[1]._VIF._UnitAndMultiplier);
                                 }
                             }
                             else
                             {
-                                qwq = BitConverter.ToInt64(VDBs[1]._Data, 0).ToString() + " " + WMBus.EnumExtenders.ToStringXMeasureTranslate(VDBs[1]._VIF._UnitAndMultiplier);
+                                reading = BitConverter.ToInt64(VDBs[1]._Data, 0).ToString() + " " + WMBus.EnumExtenders.ToStringXMeasureTranslate(VDBs[1]._VIF._UnitAndMultiplier);
                             }
                             
-                            lb_currvolumeheatvalue.Text = qwq;
+                            lb_currvolumeheatvalue.Text = reading;
                         }));
                     }
                     else if (VDBs[1]._DIF._Length == WMBus.wMBusModule.DataLengthAndCodingCode._NoDataNoTXData)
@@ -243,25 +243,25 @@ namespace SeltaVex
                         //объем тепла из памяти прибора
                         lb_archvolumeheatvalue.Invoke(new MethodInvoker(delegate
                         {
-                            string qwerty = "";
+                            string reading = "";
 
                             if (VDBs[6]._VIF._UnitAndMultiplier == WMBus.wMBusModule.PrimaryVIFCode.DIFUnitOnly)
                             {
                                 if (cbkj2Gcal.Checked)
                                 {
-                                    qwerty = (System.Convert.ToDouble(BitConverter.ToInt64(VDBs[6]._Data, 0)) / 4183453.23741d).ToString("F8") + " Гкал";
+                                    reading = (BitConverter.ToInt64(VDBs[6]._Data, 0) / 4183453.23741d).ToString("F8") + " Гкал";
                                 }
                                 else
                                 {
-                                    qwerty = BitConverter.ToInt64(VDBs[6]._Data, 0).ToString() + " " + WMBus.EnumExtenders.ToStringXMeasureTranslate(VDBs[6]._VIF._UnitAndMultiplier);
+                                    reading = BitConverter.ToInt64(VDBs[6]._Data, 0).ToString() + " " + WMBus.EnumExtenders.ToStringXMeasureTranslate(VDBs[6]._VIF._UnitAndMultiplier);
                                 }
                             }
                             else
                             {
-                                qwerty = BitConverter.ToInt64(VDBs[6]._Data, 0).ToString() + " " + WMBus.EnumExtenders.ToStringXMeasureTranslate(VDBs[6]._VIF._UnitAndMultiplier);
+                                reading = BitConverter.ToInt64(VDBs[6]._Data, 0).ToString() + " " + WMBus.EnumExtenders.ToStringXMeasureTranslate(VDBs[6]._VIF._UnitAndMultiplier);
                             }
 
-                            lb_archvolumeheatvalue.Text = qwerty;
+                            lb_archvolumeheatvalue.Text = reading;
                         }));
                     }
                     else if (VDBs[6]._DIF._Length == WMBus.wMBusModule.DataLengthAndCodingCode._NoDataNoTXData)
