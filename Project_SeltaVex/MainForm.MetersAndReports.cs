@@ -45,9 +45,9 @@ namespace Project_SeltaVex
 			
 			// The display name comes from the known-device table, matched on manufacturer ID, type
 			// and version. Unmatched meters fall back to the translated type name.
-			if (VzljotwMBusDevices.devices.Any(Tuple => Tuple.Item1 == Utils.BytesToUInt16(Address._ManufacturerID, 0) && Tuple.Item2 == Address._Type && Tuple.Item3 == Address._Version))
+			if (VzljotwMBusDevices.devices.Any(device => device.Item1 == Utils.BytesToUInt16(Address._ManufacturerID, 0) && device.Item2 == Address._Type && device.Item3 == Address._Version))
 			{
-			    lv_item.SubItems.Add(VzljotwMBusDevices.devices.First(Tuple => Tuple.Item1 == Utils.BytesToUInt16(Address._ManufacturerID, 0) && Tuple.Item2 == Address._Type && Tuple.Item3 == Address._Version).Item4);
+			    lv_item.SubItems.Add(VzljotwMBusDevices.devices.First(device => device.Item1 == Utils.BytesToUInt16(Address._ManufacturerID, 0) && device.Item2 == Address._Type && device.Item3 == Address._Version).Item4);
 			}
 			else
 			{
@@ -60,8 +60,8 @@ namespace Project_SeltaVex
 			lv_item.SubItems.Add("");
 
 			lv_find_meter.Invoke(new MethodInvoker(delegate{
-			                                       	ListViewItem[] lv_item_serch= lv_find_meter.Items.Find(lv_item.Name, false) ;
-			                                       	if (lv_item_serch.Length<1)
+			                                       	ListViewItem[] foundItems= lv_find_meter.Items.Find(lv_item.Name, false) ;
+			                                       	if (foundItems.Length<1)
 			                                       	{
 			                                       		lv_find_meter.Items.Add(lv_item);
 
@@ -74,13 +74,12 @@ namespace Project_SeltaVex
 			                                       	}
 			                                       	else
 			                                       	{
-			                                       		foreach (ListViewItem v in lv_item_serch)
+			                                       		foreach (ListViewItem v in foundItems)
 			                                       		{
 			                                       			v.Tag = DateTime.Now;
 			                                       			v.SubItems[3].Text = ((DateTime)v.Tag).ToString();
 			                                       		}				
 			                                       	}
-			                                       	lv_item_serch = null;
 			                                       })
 			         );
 		}
@@ -131,8 +130,8 @@ namespace Project_SeltaVex
 		private void Bt_meter_connectClick(object sender, EventArgs e)
 		{
 			if (cb_meter_type.Text.Length==0) {MessageBox.Show("Выберите тип подключаемого измерителя"); return;}
-			uint result;
-			if (!UInt32.TryParse(tb_meter_serial.Text, out result)) {MessageBox.Show("Содержимое поля \"Серийный номер\" должно быть числом!"); return;}
+			uint serialNumber;
+			if (!UInt32.TryParse(tb_meter_serial.Text, out serialNumber)) {MessageBox.Show("Содержимое поля \"Серийный номер\" должно быть числом!"); return;}
 
 			byte[] serial= new byte[8] {0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00};
 			Bt_clean_telegramsClick(sender, e);
@@ -146,11 +145,10 @@ namespace Project_SeltaVex
 
 			// The serial's decimal digits, zero-padded to 8, are read as hex, so each byte holds
 			// two digits: 1234567 gives "01234567" and bytes 01 23 45 67. Serials above 99999999
-			// give more than 8 digits. The TryParse above guarantees this Parse succeeds.
-			serial= Utils.ConvertHexStringToByteArray(string.Format("{0:d8}", (uint.Parse(tb_meter_serial.Text))));
+			// give more than 8 digits.
+			serial= Utils.ConvertHexStringToByteArray(string.Format("{0:d8}", serialNumber));
 			tb_ad2.Text=Utils.ConvertByteArrayToHexString(serial);
 
-			serial=null;
 			switch (cb_meter_type.Text)
 			{
 				case "УРСВ-011":

@@ -314,7 +314,7 @@ namespace Project_SeltaVex
             bt_refresh_coms.Enabled = true;
         }
         #endregion
-        #region Pin
+        #region Ping
         private void Bt_pingClick(object sender, EventArgs e)
         {
             tb_answer.AppendText("Отправляем команду [Пинг]. ");
@@ -570,9 +570,9 @@ namespace Project_SeltaVex
                 lv_item.Name = Utils.ConvertByteArrayToHexString(IdentStruct._Identificator);
                 // The device name is looked up by manufacturer, type and version. Any is checked
                 // first, so First cannot throw. With no match, the translated type name is used.
-                if (VzljotwMBusDevices.devices.Any(Tuple => Tuple.Item1 == Utils.BytesToUInt16(IdentStruct._ManufacturerID, 0) && Tuple.Item2 == IdentStruct._Type && Tuple.Item3 == IdentStruct._Version))
+                if (VzljotwMBusDevices.devices.Any(device => device.Item1 == Utils.BytesToUInt16(IdentStruct._ManufacturerID, 0) && device.Item2 == IdentStruct._Type && device.Item3 == IdentStruct._Version))
                 {
-                    CurrentReport.DeviceName = VzljotwMBusDevices.devices.First(Tuple => Tuple.Item1 == Utils.BytesToUInt16(IdentStruct._ManufacturerID, 0) && Tuple.Item2 == IdentStruct._Type && Tuple.Item3 == IdentStruct._Version).Item4;
+                    CurrentReport.DeviceName = VzljotwMBusDevices.devices.First(device => device.Item1 == Utils.BytesToUInt16(IdentStruct._ManufacturerID, 0) && device.Item2 == IdentStruct._Type && device.Item3 == IdentStruct._Version).Item4;
                 }
                 else
                 {
@@ -979,11 +979,11 @@ namespace Project_SeltaVex
             {
                 // Only items marked connected can be opened. Their key is the full identificator
                 // in hex, which goes into the ID box for commands.
-                if ((string)this.lv_find_meter.SelectedItems[0].SubItems[2].Text == "подключен")
+                if (this.lv_find_meter.SelectedItems[0].SubItems[2].Text == "подключен")
                 {
                     // Switching to the commands tab first shows the user where the ID was placed.
                     tc_main.SelectedTab = tabPage1;
-                    tb_ID_meterdevice.Text = (string)this.lv_find_meter.SelectedItems[0].Name;
+                    tb_ID_meterdevice.Text = this.lv_find_meter.SelectedItems[0].Name;
                 }
             }
         }

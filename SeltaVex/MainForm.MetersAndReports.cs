@@ -56,9 +56,9 @@ namespace SeltaVex
 			// The device-table match needs manufacturer ID, type and version together. First
 			// cannot throw here because Any has already found a match. Without a match, the
 			// translated type name is shown instead.
-			if(VzljotwMBusDevices.devices.Any(Tuple => Tuple.Item1 == Utils.BytesToUInt16(Address._ManufacturerID, 0) && Tuple.Item2 == Address._Type && Tuple.Item3 == Address._Version))
+			if(VzljotwMBusDevices.devices.Any(device => device.Item1 == Utils.BytesToUInt16(Address._ManufacturerID, 0) && device.Item2 == Address._Type && device.Item3 == Address._Version))
 			{
-				lv_item.SubItems.Add(VzljotwMBusDevices.devices.First(Tuple => Tuple.Item1 == Utils.BytesToUInt16(Address._ManufacturerID, 0) && Tuple.Item2 == Address._Type && Tuple.Item3 == Address._Version).Item4);
+				lv_item.SubItems.Add(VzljotwMBusDevices.devices.First(device => device.Item1 == Utils.BytesToUInt16(Address._ManufacturerID, 0) && device.Item2 == Address._Type && device.Item3 == Address._Version).Item4);
 			}
 			else
 			{
@@ -71,9 +71,9 @@ namespace SeltaVex
 			lv_item.SubItems.Add("");
 			lv_item.SubItems.Add((Quality * (-1)).ToString());
 			
-			this.lv_find_meter.Invoke(new System.Windows.Forms.MethodInvoker(()	=>	{ListViewItem[]	findedItems	= this.lv_find_meter.Items.Find(lv_item.Name, false);
+			this.lv_find_meter.Invoke(new System.Windows.Forms.MethodInvoker(()	=>	{ListViewItem[]	foundItems	= this.lv_find_meter.Items.Find(lv_item.Name, false);
 				
-				if(findedItems.Length < 1)
+				if(foundItems.Length < 1)
 				{
 					lv_find_meter.Items.Add(lv_item);									// Add meter
 					// Tag holds the last-seen time that TimerKillLostDeviceTick reads. The Add and
@@ -85,14 +85,13 @@ namespace SeltaVex
 				else
 				{
 					// Mark Online
-					foreach(ListViewItem i in findedItems)
+					foreach(ListViewItem i in foundItems)
 					{
 						i.Tag = DateTime.Now;											// Create Live Time record
 						i.SubItems[3].Text = ((DateTime)i.Tag).ToString();				// Out time
 						i.SubItems[4].Text = (Quality * (-1)).ToString();				// Out quality
 					}
 				}
-				findedItems = null;
 				
 			}));
 			
@@ -165,8 +164,8 @@ namespace SeltaVex
 				MessageBox.Show("Выберите тип подключаемого измерителя");
 				return;
 			}
-			UInt32			tmp_result;
-			if(!UInt32.TryParse(tb_meter_serial.Text, out tmp_result))
+			UInt32			serialNumber;
+			if(!UInt32.TryParse(tb_meter_serial.Text, out serialNumber))
 			{
 				MessageBox.Show("Содержимое поля \"Серийный номер\" должно быть числом!");
 				return;
@@ -195,9 +194,8 @@ namespace SeltaVex
 			tb_ad1.Text			= "5B4C";
 			// The serial is padded to at least 8 decimal digits, and those digits are then read as
 			// hex nibbles: 12345 becomes "00012345", which gives the bytes 00 01 23 45. Serials
-			// above 99999999 give more than 8 digits. Parse cannot fail here because TryParse
-			// above has already accepted the same text.
-			tb_ad2.Text			= Utils.ConvertByteArrayToHexString(Utils.ConvertHexStringToByteArray(string.Format("{0:d8}", UInt32.Parse(tb_meter_serial.Text))));
+			// above 99999999 give more than 8 digits.
+			tb_ad2.Text			= Utils.ConvertByteArrayToHexString(Utils.ConvertHexStringToByteArray(string.Format("{0:d8}", serialNumber)));
 			// Unknown type names fall back to the same codes as "УРСВ-011".
 			switch(cb_meter_type.Text)
 			{
@@ -255,10 +253,10 @@ namespace SeltaVex
 			// The rows are copied into an array first because removing items from
 			// lv_find_meter.Items while enumerating that same collection would throw
 			// InvalidOperationException.
-			ListViewItem[]	Temp = new ListViewItem[lv_find_meter.Items.Count]; 
-			lv_find_meter.Items.CopyTo(Temp, 0);
+			ListViewItem[]	rows = new ListViewItem[lv_find_meter.Items.Count]; 
+			lv_find_meter.Items.CopyTo(rows, 0);
 				
-			foreach(ListViewItem i in Temp)
+			foreach(ListViewItem i in rows)
 			{
 				// Every row must carry a DateTime in Tag, or this cast throws. A row goes when it
 				// has not been heard for timeoutToKill seconds: with 60, a row last seen at
@@ -274,7 +272,7 @@ namespace SeltaVex
 		{
 			// Decimal.ToUInt16 drops any fraction and throws OverflowException for values outside
 			// 0..65535.
-			timeoutToKill = (UInt16)Decimal.ToUInt16(nudTimeoutToKill.Value);
+			timeoutToKill = Decimal.ToUInt16(nudTimeoutToKill.Value);
 		}
 		
 		void Pb_logoDoubleClick(object sender,	EventArgs e)

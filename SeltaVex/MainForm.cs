@@ -683,8 +683,8 @@ namespace SeltaVex
                 }
 
                 // The extra groups apply only to heat meters and are hidden for every other type.
-                gb_curr_ns_add.Invoke((MethodInvoker)delegate { gb_curr_ns_add.Visible = (IdentStruct._Type == WMBus.wMBusModule.DeviceTypeCode.HEAT) ? true : false; });
-                gb_arch_ns_add.Invoke((MethodInvoker)delegate { gb_arch_ns_add.Visible = (IdentStruct._Type == WMBus.wMBusModule.DeviceTypeCode.HEAT) ? true : false; });
+                gb_curr_ns_add.Invoke((MethodInvoker)delegate { gb_curr_ns_add.Visible = IdentStruct._Type == WMBus.wMBusModule.DeviceTypeCode.HEAT; });
+                gb_arch_ns_add.Invoke((MethodInvoker)delegate { gb_arch_ns_add.Visible = IdentStruct._Type == WMBus.wMBusModule.DeviceTypeCode.HEAT; });
 
                 ListViewItem lv_item = new ListViewItem((WMBus.VzljotwMBusDevices.IsNewManufIdent(IdentStruct._Identificator)) ? (WMBus.Utils.ConvertByteArrayToHexString(IdentStruct._IdentNumber)) : (WMBus.Utils.BytesToUInt32(IdentStruct._Identificator, 2).ToString()));
                 // The item Name is the full identifier in hex and is the key for Items.Find below.
@@ -695,8 +695,8 @@ namespace SeltaVex
                 // The device name is looked up by manufacturer ID (a UInt16 at offset 0), type and
                 // version, and all three must match. With no match the translated type name is
                 // used instead.
-                if (WMBus.VzljotwMBusDevices.devices.Any(Tuple => (Tuple.Item1 == WMBus.Utils.BytesToUInt16(IdentStruct._ManufacturerID, 0)) && (Tuple.Item2 == IdentStruct._Type) && (Tuple.Item3 == IdentStruct._Version)))
-                    CurrentReport.DeviceName = WMBus.VzljotwMBusDevices.devices.First(Tuple => (Tuple.Item1 == WMBus.Utils.BytesToUInt16(IdentStruct._ManufacturerID, 0)) && (Tuple.Item2 == IdentStruct._Type) && (Tuple.Item3 == IdentStruct._Version)).Item4;
+                if (WMBus.VzljotwMBusDevices.devices.Any(device => (device.Item1 == WMBus.Utils.BytesToUInt16(IdentStruct._ManufacturerID, 0)) && (device.Item2 == IdentStruct._Type) && (device.Item3 == IdentStruct._Version)))
+                    CurrentReport.DeviceName = WMBus.VzljotwMBusDevices.devices.First(device => (device.Item1 == WMBus.Utils.BytesToUInt16(IdentStruct._ManufacturerID, 0)) && (device.Item2 == IdentStruct._Type) && (device.Item3 == IdentStruct._Version)).Item4;
                 else
                     CurrentReport.DeviceName = IdentStruct._Type.ToStringXTranslate();
 
