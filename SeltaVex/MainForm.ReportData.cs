@@ -67,7 +67,7 @@ namespace SeltaVex
                 // Stamped at construction with local time, so the value marks when the record was
                 // created.
                 DateTimeReceive = DateTime.Now;
-                DeviceType = 0;
+                DeviceType = wMBusModule.DeviceTypeCode.NoDeviceInfo;
                 Version = 0;
                 RAWdata = "";
                 FullIdent = "";

@@ -28,7 +28,7 @@ namespace WMBus
             ushort crcValue = 0;
             for (ushort cnt = 0; cnt < bytes.Length; cnt++)
             {
-                crcValue = Crc16(crcValue, (byte)bytes[cnt]);
+                crcValue = Crc16(crcValue, bytes[cnt]);
             }
             // Final value is inverted; reversing the little-endian bytes puts the high byte first.
             // Empty input gives FF FF.
