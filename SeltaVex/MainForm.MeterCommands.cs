@@ -185,7 +185,7 @@ namespace SeltaVex
 					tb_answer.AppendText("\t\tSignature: [" + TelegramStruct._Flags._SignatureStr + "]" + Environment.NewLine);
 					tb_answer.AppendText("\t\tBidirectional: [" + TelegramStruct._Flags._Bidirectional.ToString() + "]" + Environment.NewLine);
 					tb_answer.AppendText("\t\tAlways On: [" + TelegramStruct._Flags._AlwaysOn.ToString() + "]" + Environment.NewLine);
-					tb_answer.AppendText("\t\tHope counter: [" + TelegramStruct._Flags._HopeCounter.ToString() + "]" + Environment.NewLine);
+					tb_answer.AppendText("\t\tHope counter: [" + TelegramStruct._Flags._HopCounter.ToString() + "]" + Environment.NewLine);
 					tb_answer.AppendText("Meter status:" + Environment.NewLine);
 					tb_answer.AppendText("\t\tAPL_STATUS_BUSY: [" + TelegramStruct._StatusMeter._APL_STATUS_BUSY.ToString() + "]" + Environment.NewLine);
 					tb_answer.AppendText("\t\tAPL_STATUS_INACTIVE: [" + TelegramStruct._StatusMeter._APL_STATUS_INACTIVE.ToString() + "]" + Environment.NewLine);

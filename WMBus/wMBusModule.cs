@@ -159,7 +159,7 @@ namespace WMBus
             public string _SignatureStr;
             public bool _Bidirectional;
             public bool _AlwaysOn;
-            public byte _HopeCounter;
+            public byte _HopCounter;
         }
 
         public struct MeterStatusStruct
@@ -545,7 +545,7 @@ namespace WMBus
                 telegram._Flags._SignatureStr = ((flags >> 2) & 0x03).ToString();
                 telegram._Flags._Bidirectional = (flags & 0x10) != 0;
                 telegram._Flags._AlwaysOn = (flags & 0x20) != 0;
-                telegram._Flags._HopeCounter = (byte)(flags >> 6);
+                telegram._Flags._HopCounter = (byte)(flags >> 6);
 
                 byte status = Data[10];
                 telegram._StatusMeter._APL_STATUS_BUSY = (status & 0x01) != 0;
