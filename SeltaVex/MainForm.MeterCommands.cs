@@ -7,7 +7,7 @@ namespace SeltaVex
 {
 	public partial class MainForm : Form
 	{
-		#region OnFormLoad + кнопочки на Main
+		#region Команды отправляемые пользователем на ИМП
 
         void Bt_get_spec_keyClick(object sender, EventArgs e)
 		{
